@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no behaviour.
+/// </summary>
+public class ScreenshotScript : MonoBehaviour
+{
+    
+}
