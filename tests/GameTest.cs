@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
 		SIS.AppStore.pays = false;
 		PlayerPrefs.Open(prefs);
 		UnityEngine.Random.InitState(1);
+		Screen.SetResolution(1920, 1080, true);
 		Scenes.Register();
 		Start();
 	}
@@ -55,9 +56,27 @@ public abstract class GameTest : IDisposable
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
+	/// <summary>
+	/// True when an active object has that name.
+	/// </summary>
+	protected static bool Shown(string name)
+	{
+		return GameObject.Find(name) != null;
+	}
+
 	protected static string TextOf(string name)
 	{
 		return Find<UnityEngine.UI.Text>(name).text;
+	}
+
+	protected static int Coins => SIS.DBManager.GetFunds("coins");
+
+	/// <summary>
+	/// Clicks through the three tutorial pages of a first start.
+	/// </summary>
+	protected void SkipTutorial()
+	{
+		Run("click NextButton", "click NextButton", "click NextButton");
 	}
 
 	/// <summary>
