@@ -158,6 +158,7 @@ public class UpgradeController : MonoBehaviour {
             playerHealth.ChangeMaxHealth(false);
             playerMov.ChangeFallDamage(false);
             playerMov.ChangeSpeedUpgrade(false);
+            weaponController.ChangeCarryAmount(false);
             worldUIInputController.ChangeUpgradeSpeed(false);
             Inputs.SwiftHands = false;
         }

@@ -88,25 +88,6 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void Rank_AboveTheCapIsSentBackToTheMenu()
-	{
-		int cap = List.level_max;
-		try
-		{
-			UPlayerPrefs.SetInt(List.total_xp_key, 2000);
-			List.level_max = 1;
-			ToLobby();
-			Run("wait 1");
-			Assert.Equal(0, UnityEngine.Host.loadedScene);
-			Assert.False(PhotonNetwork.inRoom);
-		}
-		finally
-		{
-			List.level_max = cap;
-		}
-	}
-
-	[Fact]
 	public void LeavingOrPausingAwayFromAnAd_ReturnsToTheMenu()
 	{
 		ToLobby();

@@ -73,7 +73,7 @@ public class MatchTests : GameTest
 		Assert.Contains("Row1/Name: \"Carl\"\nWorldUI/Scoreboard/Row1/Points: \"300\"\nWorldUI/Scoreboard/Row1/Kills: \"4\"\nWorldUI/Scoreboard/Row1/Revives: \"1\"", board);
 
 		Run("PhotonServer.RemovePlayer Carl", "wait 0.6");
-		Assert.DoesNotContain("Row1", Run("show"));
+		Assert.Null(GameObject.Find("Row1"));
 	}
 
 	[Fact]
@@ -128,27 +128,28 @@ public class MatchTests : GameTest
 	public void Upgrades_RefuseOwnedOrMaxedAndDownedCancelsAndClearsPerks()
 	{
 		ToMatch();
-		Run("PlayerScore.ChangePoints 20000", "click HandsButton", "wait 4.3");
+		Run("PlayerScore.ChangePoints 21000", "click HandsButton", "wait 4.3");
 		Assert.Equal("True", Value("Inputs.SwiftHands"));
 		Run("click HandsButton");
 		Assert.Equal("False", Value("WorldUIInputController.upgrading"));
 
-		// With the hands perk a bar fills at 96 a second: five weapon levels in about 1.05 s each.
+		// With the hands perk a bar fills at 96 a second, in about 1.05 s.
 		for (int i = 0; i < 5; i++)
 		{
 			Run("click WeaponButton", "wait 1.1");
 		}
 		Assert.Equal("5", Value("WeaponUpgrades.upgradeLevel"));
 		Assert.Equal("MAX", TextOf("Price"));
-		Assert.Equal("7000", Value("PlayerScore.Points"));
+		Assert.Equal("8000", Value("PlayerScore.Points"));
 		Run("click WeaponButton");
 		Assert.Equal("False", Value("WorldUIInputController.upgrading"));
 
-		Run("click CarryButton", "wait 1.1", "click FallButton", "wait 1.1", "click SpeedButton", "wait 0.5");
-		Assert.Contains("SpeedStation/Bar: image UpgradeBar, scale (0.50, 1.00)", Run("show"));
+		Run("click CarryButton", "wait 1.1", "click FallButton", "wait 1.1", "click SpeedButton", "wait 1.1", "click HealthButton", "wait 0.5");
+		Assert.Contains("HealthStation/Bar: image UpgradeBar, scale (0.50, 1.00)", Run("show"));
 		Run("PlayerHealth.TakeDamage 100", "wait 1");
 		Assert.Equal("False", Value("WorldUIInputController.upgrading"));
-		Assert.Equal("3500", Value("PlayerScore.Points"));
+		Assert.Equal("2500", Value("PlayerScore.Points"));
+		Assert.Equal("100", Value("PlayerHealth.maxHealth"));
 		Assert.Equal("5", Value("PlayerMovement.speed"));
 		Assert.Equal("False", Value("Inputs.SwiftHands"));
 		Assert.Equal("True", Value("PlayerMovement.takesFallDamage"));
@@ -194,6 +195,8 @@ public class MatchTests : GameTest
 		Assert.Contains("GameOver/Rounds: \"2\"\nWorldUI/GameOver/Kills: \"60\"\nWorldUI/GameOver/Revives: \"4\"\nWorldUI/GameOver/Credits: \"900\"", over);
 		Assert.Contains("IAPCanvas/MessageBox/Message: \"900 coins have been added to your balance!\"", over);
 		Assert.Equal(1, UPlayerPrefs.GetInt(List.rounds_testlab_key));
+		Run("wait 11");
+		Assert.Null(GameObject.Find("IAPCanvas"));
 	}
 
 	[Fact]
