@@ -122,6 +122,9 @@ public class MatchTests : GameTest
 		Assert.Equal("150", Value("PlayerHealth.maxHealth"));
 		Assert.Equal("6500", Value("PlayerScore.Points"));
 		Assert.Contains("HealthStation/HealthButton/Name: \"Tough Skin\"\nWorldUI/Stations/HealthStation/HealthButton/Price: \"2500\"", Run("show"));
+		Assert.True(Shown("Lock"));
+		Assert.False(Find<UnityEngine.UI.Button>("HornetButton").interactable);
+		Assert.Equal("Hornet", Find<SetVariables>("HornetButton").nameText.text);
 	}
 
 	[Fact]
