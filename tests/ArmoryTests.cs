@@ -32,7 +32,12 @@ public class ArmoryTests : GameTest
 		Assert.Equal(100, Coins);
 		Assert.False(Shown("UnlockButton"));
 
-		Run("click LastWeaponButton", "WeaponSelector.SpecificWeapon 2", "wait 0.5");
+		Transform pistol = GameObject.Find("WEAPON_PISTOL_01").transform;
+		Run("click LastWeaponButton");
+		Assert.True(pistol.localPosition.x > 0.05f);
+		Run("wait 1");
+		Assert.True(pistol.localPosition.x < 0.01f);
+		Run("WeaponSelector.SpecificWeapon 2", "wait 0.5");
 		Assert.Equal("Breacher", TextOf("WeaponName"));
 		Run("click UnlockButton", "wait 0.1");
 		Assert.True(Shown("CoinsGroup"));

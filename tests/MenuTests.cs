@@ -159,7 +159,9 @@ public class MenuTests : GameTest
 		string[] Roots() => Host.Roots.Select(g => g.name).Where(n => n.EndsWith("(Clone)")).OrderBy(n => n).ToArray();
 		string[] expected = { "Armory(Clone)", "AudioManager(Clone)", "BlackFade(Clone)", "Chat(Clone)", "Profile(Clone)", "Settings(Clone)" };
 		Assert.Equal(expected, Roots());
-		Start();
+		Host.LoadScene(0);
+		UnityEngine.Object.Instantiate(Resources.Load("AudioManager"));
+		Host.Run(0.1f);
 		Assert.Equal(expected, Roots());
 
 		SkipTutorial();
