@@ -69,7 +69,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Writes every key to the file.
 		/// </summary>
-		public static void Save()
+		static void Save()
 		{
 			Load();
 			StringBuilder sb = new StringBuilder();
@@ -106,12 +106,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value ?? "");
 
-		public static bool HasKey(string key)
-		{
-			Load();
-			return values.ContainsKey(key);
-		}
-
 		public static void DeleteKey(string key)
 		{
 			Load();
@@ -119,13 +113,6 @@ namespace UnityEngine
 			{
 				Save();
 			}
-		}
-
-		public static void DeleteAll()
-		{
-			Load();
-			values.Clear();
-			Save();
 		}
 
 		static string Escape(string s)

@@ -156,8 +156,8 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>
-	/// Leaves the room at once; OnLeftRoom comes later, then OnConnectedToMaster once back on the
-	/// master server (outside the lobby).
+	/// Leaves the room at once; OnConnectedToMaster comes two frames later, once back on the master
+	/// server (outside the lobby).
 	/// </summary>
 	public static bool LeaveRoom()
 	{
@@ -167,16 +167,12 @@ public static class PhotonNetwork
 		}
 		PhotonServer.LeaveLocal();
 		state = State.Busy;
-		PhotonServer.Later(() =>
-		{
-			Host.Broadcast("OnLeftRoom");
-			PhotonServer.Later(ToMaster);
-		});
+		PhotonServer.Later(() => PhotonServer.Later(ToMaster));
 		return true;
 	}
 
 	/// <summary>
-	/// Disconnects at once, dropping answers not yet delivered; OnDisconnectedFromPhoton comes later.
+	/// Disconnects at once, dropping answers not yet delivered.
 	/// </summary>
 	public static void Disconnect()
 	{
@@ -187,7 +183,6 @@ public static class PhotonNetwork
 		PhotonServer.LeaveLocal();
 		state = State.Disconnected;
 		PhotonServer.DropAnswers();
-		PhotonServer.Later(() => Host.Broadcast("OnDisconnectedFromPhoton"));
 	}
 
 	public static void LoadLevel(int levelNumber)

@@ -54,7 +54,6 @@ namespace SIS
 	public static class IAPManager
 	{
 		public static event Action<string> purchaseFailedEvent;
-		public static event Action<string> purchaseSucceededEvent;
 
 		static Dictionary<string, IAPObject> loaded;
 		static int starting;
@@ -146,7 +145,6 @@ namespace SIS
 				DBManager.SetPurchase(id);
 			}
 			Debug.Log("Shop: bought " + id + "; coins " + DBManager.GetFunds("coins") + ".");
-			purchaseSucceededEvent?.Invoke(id);
 			if (!product.consumable)
 			{
 				IAPListener.EventNonConsumablePurchased();
