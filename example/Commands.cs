@@ -43,13 +43,23 @@ public static class Commands
 			case "type":
 				space = rest.IndexOf(' ');
 				string name = space < 0 ? rest : rest.Substring(0, space);
-				if (!Find<InputField>(name).EndEdit(space < 0 ? "" : rest.Substring(space + 1)))
+				InputField field = Find<InputField>(name);
+				if (!Reachable(field))
+				{
+					Console.WriteLine(name + " can't be reached.");
+				}
+				else if (!field.EndEdit(space < 0 ? "" : rest.Substring(space + 1)))
 				{
 					Console.WriteLine(name + " is not interactable.");
 				}
 				break;
 			case "click":
-				if (!Find<Button>(rest).Press())
+				Button button = Find<Button>(rest);
+				if (!Reachable(button))
+				{
+					Console.WriteLine(rest + " can't be reached.");
+				}
+				else if (!button.Press())
 				{
 					Console.WriteLine(rest + " is not interactable.");
 				}
@@ -406,19 +416,18 @@ public static class Commands
 		{
 			return;
 		}
+		string hidden = Hidden(g);
+		if (hidden != null)
+		{
+			Console.WriteLine(path + ": " + hidden);
+			return;
+		}
 		List<string> parts = new List<string>();
-		Canvas canvas = g.GetComponent<Canvas>();
 		CanvasGroup group = g.GetComponent<CanvasGroup>();
 		Text text = g.GetComponent<Text>();
 		Image image = g.GetComponent<Image>();
 		Button button = g.GetComponent<Button>();
 		InputField input = g.GetComponent<InputField>();
-		Vector3 at = g.transform.localPosition;
-		if (canvas != null && !canvas.enabled || g.transform is RectTransform && (Mathf.Abs(at.x) > OffScreen || Mathf.Abs(at.y) > OffScreen))
-		{
-			Console.WriteLine(path + (canvas != null && !canvas.enabled ? ": canvas off" : ": off screen"));
-			return;
-		}
 		if (group != null)
 		{
 			parts.Add("group alpha " + group.alpha.ToString("0.##", inv) + (group.interactable ? "" : " locked") + (g.transform.rotation != Quaternion.identity ? " rotated" : ""));
@@ -452,6 +461,31 @@ public static class Commands
 		{
 			Show(child.gameObject, path + "/" + child.name);
 		}
+	}
+
+	/// <summary>
+	/// Why the object is not drawn: "canvas off" or "off screen"; null when it is.
+	/// </summary>
+	static string Hidden(GameObject g)
+	{
+		Canvas canvas = g.GetComponent<Canvas>();
+		Vector3 at = g.transform.localPosition;
+		return canvas != null && !canvas.enabled ? "canvas off" : g.transform is RectTransform && (Mathf.Abs(at.x) > OffScreen || Mathf.Abs(at.y) > OffScreen) ? "off screen" : null;
+	}
+
+	/// <summary>
+	/// Whether a tap reaches the control: neither it nor an object above it is hidden.
+	/// </summary>
+	static bool Reachable(Component c)
+	{
+		for (Transform t = c.transform; t != null; t = t.parent)
+		{
+			if (Hidden(t.gameObject) != null)
+			{
+				return false;
+			}
+		}
+		return true;
 	}
 
 	static string Tint(Color c)

@@ -45,9 +45,14 @@ public class RobotController : MonoBehaviour
 
 	void Start()
 	{
-		// A late joiner takes the round in play from the room.
-		object round;
+		// A late joiner takes the round in play, and whether it is still being fought, from the
+		// room, and shows it.
+		object round, active;
 		CurrentRound = PhotonNetwork.room != null && PhotonNetwork.room.customProperties.TryGetValue("round", out round) ? (int)round : 0;
+		// Round 0 is the lobby's reset, which leaves the last match's "roundactive" behind.
+		roundActive = CurrentRound > 0 && PhotonNetwork.room.customProperties.TryGetValue("roundactive", out active) && (bool)active;
+		if (CurrentRound > 0)
+			EventRoundDataChanged(roundActive);
 
 		StartCoroutine(Rounds());
 	}

@@ -104,6 +104,8 @@ public class ArmoryTests : GameTest
 		OpenArmory();
 		Run("click CamoButton", "wait 1");
 		Assert.False(Find<ArmoryCamoController>("Armory(Clone)").camoUI.localPosition.y > -1000f);
+		Assert.Contains("Camo1 can't be reached.", Run("click Camo1"));
+		Assert.False(SIS.DBManager.isPurchased("CAMO_LIGHT"));
 		Assert.Equal("300", Find<CamoSelection>("Camo1").Price.text);
 		Assert.True(Find<CamoSelection>("Camo1").Coins.enabled);
 		Assert.Equal("$0.99", Find<CamoSelection>("Camo10").Price.text);
@@ -117,6 +119,10 @@ public class ArmoryTests : GameTest
 		Assert.True(SIS.DBManager.isPurchased("CAMO_LIGHT"));
 		Assert.Equal(800, Coins);
 		Assert.False(Find<CamoSelection>("Camo1").Locked.activeSelf);
+		string slots = Run("show");
+		Assert.DoesNotContain("Camo1/Locked", slots);
+		Assert.DoesNotContain("Camo0/Locked", slots);
+		Assert.Contains("Camo2/Locked/Price: \"400\"\nArmory(Clone)/ArmoryMenu/WeaponGroup/CamoPanel/Camo2/Locked/Coins: image Coin", slots);
 		Assert.Equal(0, UPlayerPrefs.GetInt("WEAPON_PISTOL_01_CAMO"));
 
 		Run("click Camo1", "wait 1");

@@ -44,7 +44,9 @@ public class LobbyTests : GameTest
 	public void Countdown_StartsTheMatchOnlyOnceNobodyIsBuyingCoins()
 	{
 		ToLobby();
-		Run("click ArmoryButton", "wait 0.5", "click CoinsShopButton", "wait 62");
+		Run("click ArmoryButton", "wait 0.5", "click CoinsShopButton");
+		// The coin panel is left through its own back button only.
+		Assert.Contains("no active ArmoryBackButton", Run("click ArmoryBackButton", "wait 62"));
 		Assert.Equal(true, PhotonNetwork.player.customProperties["cs"]);
 		Assert.Equal("Time until start: 1", TextOf("TimeUntilStart"));
 		Assert.Equal(1, UnityEngine.Host.loadedScene);

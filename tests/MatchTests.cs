@@ -42,10 +42,10 @@ public class MatchTests : GameTest
 	{
 		ToMatch();
 		string near = Run("show");
-		Assert.Contains("WorldUI/Stations/HealthStation: group alpha 1\n", near);
-		Assert.Contains("WorldUI/Stations/FallStation: group alpha 0.5\n", near);
-		Assert.Contains("WorldUI/Stations/SpeedStation: group alpha 1 rotated", near);
-		Assert.Contains("WorldUI/Stations/WeaponStation/WeaponButton/Price: \"1000\"", near);
+		Assert.Contains("Stations/HealthStation: group alpha 1\n", near);
+		Assert.Contains("Stations/FallStation: group alpha 0.5\n", near);
+		Assert.Contains("Stations/SpeedStation: group alpha 1 rotated", near);
+		Assert.Contains("Stations/WeaponStation/WeaponButton/Price: \"1000\"", near);
 
 		Run("PlayerScore.ChangePoints 1000", "click WeaponButton", "wait 5");
 		Assert.Equal("1500", TextOf("Price"));
@@ -54,11 +54,11 @@ public class MatchTests : GameTest
 		string far = Run("wait 0.1", "show");
 		Assert.DoesNotContain("HealthStation", far);
 		Assert.DoesNotContain("FallStation", far);
-		Assert.Contains("WorldUI/Stations/SpeedStation: group alpha 0.28 rotated", far);
+		Assert.Contains("Stations/SpeedStation: group alpha 0.28 rotated", far);
 		Assert.DoesNotContain("CarryStation", far);
 
 		Find<Transform>("Player").position = new Vector3(0f, 0f, -3f);
-		Assert.Contains("WorldUI/Stations/SpeedStation: group alpha 1\n", Run("wait 0.1", "show"));
+		Assert.Contains("Stations/SpeedStation: group alpha 1\n", Run("wait 0.1", "show"));
 	}
 
 	[Fact]
@@ -96,15 +96,18 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void Spawners_SpawnOnTheMasterOnly()
+	public void LateJoiner_ShowsTheRoundInPlayAndEndsItAsTheNewMaster()
 	{
-		Run("SIS.IAPManager.PurchaseProduct WEAPON_PISTOL_01", "PhotonServer.AddRoom Alpha 4 \"state=in game,round=1,map=1,visible=true\" 1", "Matchmaker.JoinRandomRoom", "wait 5");
+		Run("SIS.IAPManager.PurchaseProduct WEAPON_PISTOL_01", "PhotonServer.AddRoom Alpha 4 \"state=in game,round=2,map=1,visible=true,roundactive=true\" 1", "Matchmaker.JoinRandomRoom", "wait 2");
 		Assert.Equal(2, Host.loadedScene);
-		Assert.Equal(1, RobotController.CurrentRound);
+		Assert.Equal("WAVE 2", TextOf("Wave"));
 		Assert.Equal(0, Robots());
 
 		Run("PhotonServer.RemovePlayer \"Player 1\"", "wait 3");
-		Assert.Equal("WAVE 2", TextOf("Wave"));
+		Assert.Equal("PAUSED", TextOf("Wave"));
+		Run("wait 5");
+		Assert.Equal("WAVE 3", TextOf("Wave"));
+		Run("wait 2");
 		Assert.True(Robots() > 0);
 	}
 
@@ -121,10 +124,21 @@ public class MatchTests : GameTest
 		Run("wait 3");
 		Assert.Equal("150", Value("PlayerHealth.maxHealth"));
 		Assert.Equal("6500", Value("PlayerScore.Points"));
-		Assert.Contains("HealthStation/HealthButton/Name: \"Tough Skin\"\nWorldUI/Stations/HealthStation/HealthButton/Price: \"2500\"", Run("show"));
+		Assert.Contains("HealthStation/HealthButton/Name: \"Tough Skin\"\nStations/HealthStation/HealthButton/Price: \"2500\"", Run("show"));
 		Assert.True(Shown("Lock"));
 		Assert.False(Find<UnityEngine.UI.Button>("HornetButton").interactable);
 		Assert.Equal("Hornet", Find<SetVariables>("HornetButton").nameText.text);
+	}
+
+	[Fact]
+	public void HornetStation_UnlocksOnceOwnedAndSellsNothing()
+	{
+		Run("SIS.DBManager.IncreaseFunds coins 2000", "SIS.IAPManager.PurchaseProduct WEAPON_SMG_01");
+		ToMatch();
+		Assert.False(Shown("Lock"));
+		Run("PlayerScore.ChangePoints 9000", "click HornetButton", "wait 5");
+		Assert.Equal("9000", Value("PlayerScore.Points"));
+		Assert.Equal("0", Value("WeaponUpgrades.upgradeLevel"));
 	}
 
 	[Fact]

@@ -117,8 +117,9 @@ public class MenuTests : GameTest
 		Vector2 anchor = bg.anchors[1].anchoredPosition;
 		Run("wait 2");
 		Assert.NotEqual(anchor, bg.anchors[1].anchoredPosition);
-		Vector3 lineStart = bg.lines[1].position;
-		Assert.Equal(bg.anchors[1].anchoredPosition.x + Screen.width / 2f, lineStart.x, 1);
+		// Each line starts on its anchor, the canvas standing at the centre of the screen.
+		Assert.Equal(bg.anchors[1].position, bg.lines[1].position);
+		Assert.NotEqual(Vector3.zero, bg.anchors[1].position);
 
 		RectTransform robot = Find<MenuRobot>("Robot").robot;
 		Run("wait 1");
