@@ -50,9 +50,11 @@ public class RobotController : MonoBehaviour
 		object round, active;
 		CurrentRound = PhotonNetwork.room != null && PhotonNetwork.room.customProperties.TryGetValue("round", out round) ? (int)round : 0;
 		// Round 0 is the lobby's reset, which leaves the last match's "roundactive" behind.
-		roundActive = CurrentRound > 0 && PhotonNetwork.room.customProperties.TryGetValue("roundactive", out active) && (bool)active;
 		if (CurrentRound > 0)
+		{
+			roundActive = PhotonNetwork.room.customProperties.TryGetValue("roundactive", out active) && (bool)active;
 			EventRoundDataChanged(roundActive);
+		}
 
 		StartCoroutine(Rounds());
 	}
