@@ -91,7 +91,11 @@ public class Armory : MonoBehaviour
 		}
 
 		IsWeaponUnlocked(sku);
-		IsSightUnlocked(currentSelectedWeaponSKU + currentSelectedSightSKU);
+		// Sight index 0 is the default and never needs unlocking.
+		if (currentSelectedSightSKU != List.sightSKUs[0])
+			IsSightUnlocked(currentSelectedWeaponSKU + currentSelectedSightSKU);
+		else
+			unlockSightButton.SetActive(false);
 	}
 
 	public void SelectedSight(int index)

@@ -78,10 +78,9 @@ public class WorldUIController : MonoBehaviour {
         }
 
         for (int i = 0; i < worldCanvases.Length; i++) {
-            // Return, not continue: a null entry ends this frame's pass, including the price text
-            // update.
+            // A destroyed canvas is skipped; the others and the price text still update.
             if(worldCanvases[i] == null){
-                return;
+                continue;
             }
             float distance = Vector3.Distance(worldCanvasesTr[i].position, localPlayer.position);
 
@@ -129,9 +128,9 @@ public class WorldUIController : MonoBehaviour {
 								worldCanvases[i].alpha = 0f;
 								worldCanvases[i].interactable = false;
 								worldCanvases[i].gameObject.SetActive(false);
-								// Return ends the whole pass, so later canvases are not updated
-								// this frame.
-								return;
+								// Continue skips only this canvas's range check, so later
+								// canvases and the price text still update.
+								continue;
 							}
 						}
 						else if(wcgs.flip)
@@ -163,7 +162,7 @@ public class WorldUIController : MonoBehaviour {
 								worldCanvases[i].alpha = 0f;
 								worldCanvases[i].interactable = false;
 								worldCanvases[i].gameObject.SetActive(false);
-								return;
+								continue;
 							}
 						}
 						else if(wcgs.flip)

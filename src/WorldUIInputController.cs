@@ -112,9 +112,9 @@ public class WorldUIInputController : MonoBehaviour
 
         if (upgrading)
         {
-            // Each Update adds fixedDeltaTime times the speed. With a 0.02 step at speed 20 that
-            // is 0.4 per frame, so 250 frames fill the bar.
-            upgradeProgress += Time.fixedDeltaTime * upgradeSpeed;
+            // Each Update adds deltaTime times the speed. At speed 20 the bar fills in 5 seconds,
+            // whatever the frame rate.
+            upgradeProgress += Time.deltaTime * upgradeSpeed;
 
             // Clamped so the bar ends at scale exactly 1. UpgradeComplete must run before
             // EndUpgrade, because EndUpgrade clears currentUpgradeSku.

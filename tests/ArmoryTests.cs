@@ -76,7 +76,9 @@ public class ArmoryTests : GameTest
 		Run("click UnlockSightButton");
 		Assert.False(SIS.DBManager.isPurchased("WEAPON_PISTOL_01SIGHT_REDDOT"));
 
-		Run("click UnlockButton", "click UnlockSightButton");
+		Run("click LastSightButton", "Armory.SelectedWeapon 0");
+		Assert.False(Shown("UnlockSightButton"));
+		Run("click NextSightButton", "click UnlockButton", "click UnlockSightButton");
 		Assert.True(SIS.DBManager.isPurchased("WEAPON_PISTOL_01SIGHT_REDDOT"));
 		Assert.Equal(1850, Coins);
 		Assert.False(Shown("UnlockSightButton"));

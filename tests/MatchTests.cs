@@ -49,9 +49,13 @@ public class MatchTests : GameTest
 
 		Run("PlayerScore.ChangePoints 1000", "click WeaponButton", "wait 5");
 		Assert.Equal("1500", TextOf("Price"));
+		UnityEngine.UI.Text price = Find<UnityEngine.UI.Text>("Price");
 
+		// Behind the Carry station, which hides, the next upgrade's price still shows.
+		Run("PlayerScore.ChangePoints 1500", "click WeaponButton");
 		Find<Transform>("Player").position = new Vector3(-4f, 0f, 0f);
-		string far = Run("wait 0.1", "show");
+		string far = Run("wait 5", "show");
+		Assert.Equal("2000", price.text);
 		Assert.DoesNotContain("HealthStation", far);
 		Assert.DoesNotContain("FallStation", far);
 		Assert.Contains("Stations/SpeedStation: group alpha 0.28 rotated", far);
@@ -119,7 +123,7 @@ public class MatchTests : GameTest
 		Assert.Equal("False", Value("WorldUIInputController.upgrading"));
 
 		Run("PlayerScore.ChangePoints 9000", "click HealthButton", "wait 2");
-		Assert.Contains("HealthStation/Bar: image UpgradeBar, scale (0.48, 1.00)", Run("show"));
+		Assert.Contains("HealthStation/Bar: image UpgradeBar, scale (0.40, 1.00)", Run("show"));
 		Assert.Equal("9000", Value("PlayerScore.Points"));
 		Run("wait 3");
 		Assert.Equal("150", Value("PlayerHealth.maxHealth"));
@@ -145,15 +149,15 @@ public class MatchTests : GameTest
 	public void Upgrades_RefuseOwnedOrMaxedAndDownedCancelsAndClearsPerks()
 	{
 		ToMatch();
-		Run("PlayerScore.ChangePoints 21000", "click HandsButton", "wait 4.3");
+		Run("PlayerScore.ChangePoints 21000", "click HandsButton", "wait 5");
 		Assert.Equal("True", Value("Inputs.SwiftHands"));
 		Run("click HandsButton");
 		Assert.Equal("False", Value("WorldUIInputController.upgrading"));
 
-		// With the hands perk a bar fills at 96 a second, in about 1.05 s.
+		// With the hands perk a bar fills at 80 a second, in 1.25 s.
 		for (int i = 0; i < 5; i++)
 		{
-			Run("click WeaponButton", "wait 1.1");
+			Run("click WeaponButton", "wait 1.3");
 		}
 		Assert.Equal("5", Value("WeaponUpgrades.upgradeLevel"));
 		Assert.Equal("MAX", TextOf("Price"));
@@ -161,8 +165,8 @@ public class MatchTests : GameTest
 		Run("click WeaponButton");
 		Assert.Equal("False", Value("WorldUIInputController.upgrading"));
 
-		Run("click CarryButton", "wait 1.1", "click FallButton", "wait 1.1", "click SpeedButton", "wait 1.1", "click HealthButton", "wait 0.5");
-		Assert.Contains("HealthStation/Bar: image UpgradeBar, scale (0.50, 1.00)", Run("show"));
+		Run("click CarryButton", "wait 1.3", "click FallButton", "wait 1.3", "click SpeedButton", "wait 1.3", "click HealthButton", "wait 0.6");
+		Assert.Contains("HealthStation/Bar: image UpgradeBar, scale (0.49, 1.00)", Run("show"));
 		Run("PlayerHealth.TakeDamage 100", "wait 1");
 		Assert.Equal("False", Value("WorldUIInputController.upgrading"));
 		Assert.Equal("2500", Value("PlayerScore.Points"));
