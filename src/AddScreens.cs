@@ -15,7 +15,7 @@ public class AddScreens : MonoBehaviour
 	GameObject profileMenu;
 	GameObject armoryMenu;
 	GameObject chat;
-	GameObject AudioManaager;
+	GameObject audioManager;
 	GameObject blackFade;
 
 	void Start()

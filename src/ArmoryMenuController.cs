@@ -39,16 +39,16 @@ public class ArmoryMenuController : MonoBehaviour
 
 	void OnEnable()
 	{
-		// Any EventEnableArmory call reaches _EnableSettingsMenu, which ignores the flag and
+		// Any EventEnableArmory call reaches _EnableArmory, which ignores the flag and
 		// always tries to show the menu.
-		onEnableArmory += _EnableSettingsMenu;
+		onEnableArmory += _EnableArmory;
 
 		IAPManager.purchaseFailedEvent += HandleFailedPurchase;
 	}
 
 	void OnDisable()
 	{
-		onEnableArmory -= _EnableSettingsMenu;
+		onEnableArmory -= _EnableArmory;
 
 		IAPManager.purchaseFailedEvent -= HandleFailedPurchase;
 	}
@@ -81,7 +81,7 @@ public class ArmoryMenuController : MonoBehaviour
 		}
 	}
 	
-	void _EnableSettingsMenu(bool enable)
+	void _EnableArmory(bool enable)
 	{
 		// busy drops requests while a fade is running.
 		if (busy)
@@ -96,7 +96,7 @@ public class ArmoryMenuController : MonoBehaviour
 			return;
 		
 		StartCoroutine(ShowHideArmory(false));
-		// The resulting _EnableSettingsMenu call does nothing only because the coroutine started
+		// The resulting _EnableArmory call does nothing only because the coroutine started
 		// above has already set busy.
 		EventEnableArmory(false);
 		armory.CheckSightOnClose();

@@ -77,15 +77,15 @@ public class BgController : MonoBehaviour
 			Vector3 start = anchors[i].anchoredPosition + canvasResolution;
 			Vector3 end = anchors[i + 1].anchoredPosition + canvasResolution;
 			
-			Vector3 diference = end - start;
+			Vector3 difference = end - start;
 			
-			lines[i].sizeDelta = new Vector2(diference.magnitude, lineWidth);
+			lines[i].sizeDelta = new Vector2(difference.magnitude, lineWidth);
 			// With the pivot at the left edge, the line starts at start, and the rotation swings
 			// it toward end.
 			lines[i].pivot = new Vector2(0f, 0.5f);
 			lines[i].position = start;
 			
-			float angle = Mathf.Atan2(diference.y, diference.x) * Mathf.Rad2Deg;
+			float angle = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
 			
 			lines[i].rotation = Quaternion.Euler(0, 0, angle);
 		}

@@ -250,7 +250,7 @@ public class LobbyManager : Photon.MonoBehaviour
 				{
 					if (PhotonNetwork.isMasterClient) 
 					{
-						photonView.RPC("StartGame", PhotonTargets.All, DedideMap());
+						photonView.RPC("StartGame", PhotonTargets.All, DecideMap());
 					}
 					yield return null;
 				}
@@ -347,12 +347,12 @@ public class LobbyManager : Photon.MonoBehaviour
 		}
 
 		// otherwise, start the match
-		photonView.RPC("StartGame", PhotonTargets.All, DedideMap());
+		photonView.RPC("StartGame", PhotonTargets.All, DecideMap());
 	}
 
 
 	// decide map called
-	private int DedideMap ()
+	private int DecideMap ()
 	{
 		// Votes other than 1 or 2 are ignored.
 		int map1count = 0;

@@ -80,9 +80,9 @@ public class MenuUIController : MonoBehaviour {
 			// lightColor. lightColor needs at least as many entries as highlights.
 			float t = Mathf.Sin (Time.time * 3f) / 10f;
 
-			ColorBlock a = highlights[i].colors;
-			a.normalColor = Color.Lerp (originalColor[i], lightColor[i], t);
-			highlights[i].colors = a;
+			ColorBlock colors = highlights[i].colors;
+			colors.normalColor = Color.Lerp (originalColor[i], lightColor[i], t);
+			highlights[i].colors = colors;
 		}
 
 

@@ -75,8 +75,8 @@ public class ProfileController : Photon.MonoBehaviour {
 
 	private bool IsNameNullOrEmpty()
 	{
-		string key = UPlayerPrefs.GetString(ProfileList.name_key);
-		if (string.IsNullOrEmpty(key)) {
+		string name = UPlayerPrefs.GetString(ProfileList.name_key);
+		if (string.IsNullOrEmpty(name)) {
 			return true;
 		} else {
 			return false;

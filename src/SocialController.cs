@@ -114,10 +114,10 @@ public class SocialController : MonoBehaviour {
 		// Both totals come from local prefs, so a sign-in on a new device posts whatever is stored
 		// there.
 		int rounds = UPlayerPrefs.GetInt (List.rounds_testlab_key);
-		int roundsPerpetual = UPlayerPrefs.GetInt (List.rounds_yfelcorp_key);
+		int roundsYfelcorp = UPlayerPrefs.GetInt (List.rounds_yfelcorp_key);
 		
 		PostToLeaderboard (rounds, lead_testlab_rounds);
-		PostToLeaderboard (roundsPerpetual, lead_yfelcorp_rounds);
+		PostToLeaderboard (roundsYfelcorp, lead_yfelcorp_rounds);
 		
 	}
 	
@@ -146,24 +146,24 @@ public class SocialController : MonoBehaviour {
 		}
 		
 		
-		int proundsPerpetual = UPlayerPrefs.GetInt (List.rounds_yfelcorp_key);
+		int roundsYfelcorp = UPlayerPrefs.GetInt (List.rounds_yfelcorp_key);
 		
-		if (proundsPerpetual > 5) {
+		if (roundsYfelcorp > 5) {
 			UnlockAchievement (ach_yfelcorp_rounds_5);
 		}
 		
 		
-		if (proundsPerpetual > 10) {
+		if (roundsYfelcorp > 10) {
 			UnlockAchievement (ach_yfelcorp_rounds_10);
 		}
 		
 		
-		if (proundsPerpetual > 20) {
+		if (roundsYfelcorp > 20) {
 			UnlockAchievement (ach_yfelcorp_rounds_20);
 		}
 		
 		
-		if (proundsPerpetual > 30) {
+		if (roundsYfelcorp > 30) {
 			UnlockAchievement (ach_yfelcorp_rounds_30);
 		}
 		

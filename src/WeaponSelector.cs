@@ -25,7 +25,7 @@ public class WeaponSelector : MonoBehaviour {
 
 	protected Transform selectedWeapon;
 
-	protected int browsWeaponIndex;
+	protected int browseWeaponIndex;
 
 	protected int selectedWeaponIndex;
 	protected int selectedSight;
@@ -185,7 +185,7 @@ public class WeaponSelector : MonoBehaviour {
 
 		// Steps one weapon at a time with 0.06 s between steps, so going from 0 to 3 takes about
 		// 0.18 s and every weapon between slides past.
-		browsWeaponIndex = index;
+		browseWeaponIndex = index;
 
 		StartCoroutine (BrowseWeapons ());
 
@@ -193,14 +193,14 @@ public class WeaponSelector : MonoBehaviour {
 
 	private IEnumerator BrowseWeapons() {
 
-		if (browsWeaponIndex > selectedWeaponIndex) {
-			while(selectedWeaponIndex < browsWeaponIndex) {
+		if (browseWeaponIndex > selectedWeaponIndex) {
+			while(selectedWeaponIndex < browseWeaponIndex) {
 				selectedWeaponIndex ++;
 				ChangedSelection ();
 				yield return new WaitForSeconds(browseSpeed);
 			}
 		} else {
-			while(selectedWeaponIndex > browsWeaponIndex) {
+			while(selectedWeaponIndex > browseWeaponIndex) {
 				selectedWeaponIndex --;
 				ChangedSelection ();
 				yield return new WaitForSeconds(browseSpeed);
