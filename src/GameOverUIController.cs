@@ -135,9 +135,9 @@ public class GameOverUIController : MonoBehaviour {
         creditsText.text = "0";
 
         // The final round earns nothing, e.g. finalRound 5 pays for 4 rounds.
-        int creditsRounds = (finalRound-1) * (int)List.cfr;
-        int creditsKills = finalKills * (int)List.cfk;
-        int creditsRevives = (finalRevives) * (int)List.cfrev;
+        int creditsRounds = (finalRound-1) * List.cfr;
+        int creditsKills = finalKills * List.cfk;
+        int creditsRevives = finalRevives * List.cfrev;
 
         int _finalCredits = creditsRounds + creditsKills + creditsRevives;
         finalCredits = _finalCredits;
@@ -180,7 +180,7 @@ public class GameOverUIController : MonoBehaviour {
             {
                 // At level_max, currentXpDone keeps growing past the requirement, so the bar is
                 // clamped below.
-                if (currentXpDone >= LevelController.current.GetLevelXp(currentLevel) && currentLevel < (int)List.level_max && currentLevel < (int)List.level_max)
+                if (currentXpDone >= LevelController.current.GetLevelXp(currentLevel) && currentLevel < List.level_max)
                 {
                     currentXpDone = 0;
                     currentLevel++;
@@ -197,7 +197,7 @@ public class GameOverUIController : MonoBehaviour {
             // Plays one tick per step, not one per XP point.
             sources[1].Play();
             currentRank.text = currentLevel.ToString();
-            if (currentLevel < (int)List.level_max)
+            if (currentLevel < List.level_max)
             {
                 nextRank.text = (currentLevel + 1).ToString();
             }

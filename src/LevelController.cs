@@ -79,11 +79,11 @@ public class LevelController : MonoBehaviour {
 
 
 
-        myRank.totalXp = (int)total_xp;
-        myRank.xpDoneThisLevel = (int)xp_done_this_level;
-        myRank.xpLeftThisLevel = (int)xp_left_this_level;
-        myRank.level = (int)level;
-        myRank.nextLevel = (int)next_level;
+        myRank.totalXp = total_xp;
+        myRank.xpDoneThisLevel = xp_done_this_level;
+        myRank.xpLeftThisLevel = xp_left_this_level;
+        myRank.level = level;
+        myRank.nextLevel = next_level;
         myRank.rankIcon = GetRankIcon(level);
 
         // Indexes up to 12 are read here and in GetRankIcon, so rankIcons needs at least 13

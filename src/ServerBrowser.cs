@@ -62,8 +62,8 @@ public class ServerBrowser : Photon.MonoBehaviour {
 			// so the third one sits at y = -110.
 			if( _roomList[i].playerCount < _roomList[i].maxPlayers )
 			{
-				GameObject go = (GameObject)Instantiate (roomButtonFab);
-				go.transform.localPosition	=	new Vector3(0,-(spacingBetweenButtons * (float)realIndex),0);
+				GameObject go = Instantiate (roomButtonFab);
+				go.transform.localPosition	=	new Vector3(0,-(spacingBetweenButtons * realIndex),0);
 				// worldPositionStays false keeps the local offset set just above.
 				go.transform.SetParent (roomButtonParent, false);
 
