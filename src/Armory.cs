@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using UnityEngine.UI;
 using SIS;
 
@@ -140,13 +139,10 @@ public class Armory : MonoBehaviour
 		{
 			IAPObject _iap = IAPManager.GetIAPObject(sku);
 
-			List<IAPCurrency> _virtualCurrency = _iap.virtualPrice;
-
 			// Only the first virtual currency price is shown.
-			unlockPriceText.text = _virtualCurrency[0].amount.ToString();
+			unlockPriceText.text = _iap.virtualPrice[0].amount.ToString();
 
-			string _title = _iap.title;
-			unlockTitleText.text = _title;
+			unlockTitleText.text = _iap.title;
 			
 			// A locked weapon has its stored camo reset to index 0.
 			UPlayerPrefs.SetInt(currentSelectedWeaponSKU + "_CAMO", 0);
@@ -185,9 +181,7 @@ public class Armory : MonoBehaviour
 
 	public void IsSightUnlocked(string sku)
 	{
-		bool enabled = true;
-		
-		enabled = DBManager.isPurchased(sku);		
+		bool enabled = DBManager.isPurchased(sku);
 		
 		weaponModelControllers[System.Array.IndexOf(List.weaponSKUs, currentSelectedWeaponSKU)].UpdateSightUnlockState(enabled);
 		
@@ -201,12 +195,9 @@ public class Armory : MonoBehaviour
 			if (_iap == null)
 				return;
 
-			List<IAPCurrency> _virtualCurrency = _iap.virtualPrice;
+			unlockSightPriceText.text = _iap.virtualPrice[0].amount.ToString();
 			
-			unlockSightPriceText.text = _virtualCurrency[0].amount.ToString();
-			
-			string _title = _iap.title;
-			unlockSightTitleText.text = _title;
+			unlockSightTitleText.text = _iap.title;
 		}
 	}
 

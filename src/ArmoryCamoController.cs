@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using SIS;
 
 [RequireComponent(typeof(WeaponStatsController))]
@@ -103,8 +102,7 @@ public class ArmoryCamoController : MonoBehaviour
 
 			ShowHideCamoUI(false);
 
-			string _camoSku = List.camoSKUs[index];
-			IAPObject iap = IAPManager.GetIAPObject(_camoSku);
+			IAPObject iap = IAPManager.GetIAPObject(currentSelectedCamo);
 
 			stats.CamoName = iap.title;
 			stats.CamoIcon = iap.icon;
@@ -130,9 +128,7 @@ public class ArmoryCamoController : MonoBehaviour
 			{
 				if (iap.isVirtual)
 				{
-					List<IAPCurrency> virtualCurrency = iap.virtualPrice;
-
-					camoSelections[i].Price.text = virtualCurrency[0].amount.ToString();
+					camoSelections[i].Price.text = iap.virtualPrice[0].amount.ToString();
 					camoSelections[i].Coins.enabled = true;
 					// Virtual prices shift 35 left to leave room for the coin icon. Real prices
 					// stay centred.

@@ -139,8 +139,7 @@ public class GameOverUIController : MonoBehaviour {
         int creditsKills = finalKills * List.cfk;
         int creditsRevives = finalRevives * List.cfrev;
 
-        int _finalCredits = creditsRounds + creditsKills + creditsRevives;
-        finalCredits = _finalCredits;
+        finalCredits = creditsRounds + creditsKills + creditsRevives;
 
         // Skipping is allowed only after 1 s (5 × 0.2 s).
         yield return new WaitForSeconds(delayTime*5);
@@ -155,7 +154,7 @@ public class GameOverUIController : MonoBehaviour {
         yield return StartCoroutine(Counter(creditsText, creditsRounds, creditsRounds+creditsKills));
 
         yield return StartCoroutine(Counter(revivesText, 0, finalRevives));
-        yield return StartCoroutine(Counter(creditsText, creditsRounds + creditsKills, _finalCredits));
+        yield return StartCoroutine(Counter(creditsText, creditsRounds + creditsKills, finalCredits));
 
         // Cancels the 12 s fallback Invoke.
         CancelInvoke();

@@ -235,8 +235,7 @@ public class LobbyManager : Photon.MonoBehaviour
 				{
 					object speculating;
 					// A player who never set "cs" counts as not speculating.
-					bool s = player.customProperties.TryGetValue("cs", out speculating);
-					if (s) 
+					if (player.customProperties.TryGetValue("cs", out speculating)) 
 					{
 						if ((bool)speculating) 
 						{
@@ -291,8 +290,7 @@ public class LobbyManager : Photon.MonoBehaviour
 		object timeLeft;
 		// The master broadcasts timeleft as a room property, and every client updates its label
 		// here, the master included.
-		bool t = propertiesThatChanged.TryGetValue("timeleft", out timeLeft);
-		if (t) 
+		if (propertiesThatChanged.TryGetValue("timeleft", out timeLeft)) 
 		{
 			timeUntilStartText.text = "Time until start: " + timeLeft.ToString();
 		}
@@ -336,8 +334,7 @@ public class LobbyManager : Photon.MonoBehaviour
 		foreach (PhotonPlayer player in PhotonNetwork.playerList)
 		{
 			object ready;
-			bool r = player.customProperties.TryGetValue("ready", out ready);
-			if (r)
+			if (player.customProperties.TryGetValue("ready", out ready))
 			{
 				if (!(bool)ready)
 				{
@@ -363,8 +360,7 @@ public class LobbyManager : Photon.MonoBehaviour
 		foreach (PhotonPlayer player in PhotonNetwork.playerList) 
 		{
 			object mapValue;
-			bool m = player.customProperties.TryGetValue("map", out mapValue);
-			if (m) 
+			if (player.customProperties.TryGetValue("map", out mapValue)) 
 			{
 				if ((int)mapValue == 1) 
 				{
@@ -503,8 +499,7 @@ public class LobbyManager : Photon.MonoBehaviour
 		{
 			// ready
 			object readyValue;
-			bool r = player.customProperties.TryGetValue("ready", out readyValue);
-			if (r) 
+			if (player.customProperties.TryGetValue("ready", out readyValue)) 
 			{
 				readyIcon[playerIndex].enabled = true;
 
@@ -524,8 +519,7 @@ public class LobbyManager : Photon.MonoBehaviour
 
 			// ping
 			object pingValue;
-			bool p = player.customProperties.TryGetValue("ping", out pingValue);
-			if (p)
+			if (player.customProperties.TryGetValue("ping", out pingValue))
 			{
 				playerPings[playerIndex].enabled = true;
 
@@ -534,8 +528,7 @@ public class LobbyManager : Photon.MonoBehaviour
 
 			// rank
 			object rankValue;
-			bool rank = player.customProperties.TryGetValue("rank", out rankValue);
-			if (rank) 
+			if (player.customProperties.TryGetValue("rank", out rankValue)) 
 			{
 				playerRanks[playerIndex].enabled = true;
 
@@ -549,8 +542,7 @@ public class LobbyManager : Photon.MonoBehaviour
 
 			// map vote
 			object mapValue;
-			bool m = player.customProperties.TryGetValue("map", out mapValue);
-			if (m)
+			if (player.customProperties.TryGetValue("map", out mapValue))
 			{
 				if ((int)mapValue == 1) 
 				{

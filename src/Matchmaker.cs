@@ -110,15 +110,7 @@ public class Matchmaker : Photon.MonoBehaviour
 	{
 		// create a unique room name; hour, minute, second, millisecond
 		System.DateTime date = System.DateTime.Now;
-		int hour = date.Hour;
-		string hr = hour.ToString();
-		int min = date.Minute;
-		string mn = min.ToString();
-		int sec = date.Second;
-		string sc = sec.ToString();
-		int mil = date.Millisecond;
-		string ml = mil.ToString();
-		string rname = hr + "." + mn + "." + sc + "." + ml;
+		string rname = date.Hour + "." + date.Minute + "." + date.Second + "." + date.Millisecond;
 
 		// set the props
 		Hashtable roomProps = new Hashtable();

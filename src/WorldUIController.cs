@@ -207,7 +207,7 @@ public class WorldUIController : MonoBehaviour {
         }
 
         // Only the first price text is updated. Level 5 shows "MAX".
-        weaponUpgradePriceText[0].text = UpgradeController.weaponUpgradesPrices[Inputs.CurrentWeaponCurrentUpgradeLevel].ToString();
+        weaponUpgradePriceText[0].text = UpgradeController.weaponUpgradesPrices[Inputs.CurrentWeaponCurrentUpgradeLevel];
     }
 
     private void WorldCanvasUpdate(int index){
