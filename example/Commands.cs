@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The host's commands, one a line, standing for the player's taps and typing (see JOBS.md):
+/// The host's commands, one a line, standing for the player's taps and typing:
 /// `Type.Method args`, `Type.member`, `type OBJECT text`, `click OBJECT`, `touch`, `drag DX DY`,
 /// `wait SECONDS` and `show`. Each command ends with one frame (wait runs its seconds' worth);
 /// an error prints one line and the next command goes on. A single string parameter takes the

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 to 10: the armory's weapons, sights and camo, the coin shop items and the notices.
+/// The armory's weapons, sights and camo, the coin shop items and the notices.
 /// </summary>
 public class ArmoryTests : GameTest
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Xunit;
 
 /// <summary>
-/// Job 19, the lobby (scene 1): its rows and votes, how and where the match starts, the rank cap,
+/// The lobby (scene 1): its rows and votes, how and where the match starts, the rank cap,
 /// leaving and pausing.
 /// </summary>
 public class LobbyTests : GameTest
@@ -16,7 +16,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_LobbyShowsThePlayersAndStartsTheVotedMapWhenAllAreReady()
+	public void LobbyShowsThePlayersAndStartsTheVotedMapWhenAllAreReady()
 	{
 		ToLobby();
 		Run("PhotonServer.AddPlayer Bob", "PhotonServer.SetPlayerProperties Bob \"ready=false,rank=12,ping=40,map=2\"", "wait 0.5");

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 20-27, a match (scenes 2 and 3): world panels, scoreboard, waves, upgrades, the void, HUD
+/// A match (scenes 2 and 3): world panels, scoreboard, waves, upgrades, the void, HUD
 /// messages, game over with its pay and ranks, and the in-match menus.
 /// </summary>
 public class MatchTests : GameTest
@@ -38,7 +38,7 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_WorldPanelsShowNearThePlayerFadeFlipAndHide()
+	public void WorldPanelsShowNearThePlayerFadeFlipAndHide()
 	{
 		ToMatch();
 		string near = Run("show");
@@ -66,7 +66,7 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_ScoreboardShowsARowPerPlayer()
+	public void ScoreboardShowsARowPerPlayer()
 	{
 		ToMatch();
 		Run("PhotonServer.AddPlayer Carl", "PhotonServer.SetPlayerProperties Carl \"points=300,kills=4,revives=1\"",
@@ -81,7 +81,7 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_WavesStartAndPauseAsTheRobotsAreCleared()
+	public void WavesStartAndPauseAsTheRobotsAreCleared()
 	{
 		ToMatch();
 		Run("wait 2");
@@ -116,7 +116,7 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_AStationBuysAPerkOverTimeWithPoints()
+	public void AStationBuysAPerkOverTimeWithPoints()
 	{
 		ToMatch();
 		Run("click HealthButton");
@@ -178,7 +178,7 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_TheVoidPutsThePlayerBackOnTheSpawnPoint()
+	public void TheVoidPutsThePlayerBackOnTheSpawnPoint()
 	{
 		ToMatch();
 		Find<Transform>("Player").position = new Vector3(3f, -30f, 7f);
@@ -187,7 +187,7 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_HudMessagesShowOneAtATime()
+	public void HudMessagesShowOneAtATime()
 	{
 		ToMatch();
 		Run("HUDMessage.AddHUDMessage Double points!", "HUDMessage.AddHUDMessage Robots incoming", "wait 0.3");
@@ -200,7 +200,7 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_GameOverCountsTheMatchAndPaysItOnce()
+	public void GameOverCountsTheMatchAndPaysItOnce()
 	{
 		ToMap("TestLabButton");
 		Run("wait 3");
@@ -269,7 +269,7 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
-	public void Job27_SettingsAndChatOpenFromTheWorldUi()
+	public void SettingsAndChatOpenFromTheWorldUi()
 	{
 		ToMatch();
 		Run("click SettingsButton", "wait 0.5");

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 11 to 13: quick play, the custom game and the room browser.
+/// Quick play, the custom game and the room browser.
 /// </summary>
 public class MatchmakingTests : GameTest
 {

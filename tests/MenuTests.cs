@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2 and 14 to 18: the main menu's screens, overlays, rating, tutorial, background, social
+/// The main menu's screens, overlays, rating, tutorial, background, social
 /// and shared screens.
 /// </summary>
 public class MenuTests : GameTest

@@ -3,7 +3,7 @@ using UnityEngine.Audio;
 using Xunit;
 
 /// <summary>
-/// Jobs 3 to 5: the settings and their wrap and reset, the settings applied, and the profile name.
+/// The settings and their wrap and reset, the settings applied, and the profile name.
 /// </summary>
 public class SettingsTests : GameTest
 {
