@@ -52,7 +52,7 @@ public class ServerBrowser : Photon.MonoBehaviour {
 		activeRoomButtons.Clear ();
 
 		// Height comes from the total room count at 55 per room, e.g. 4 rooms give 220.
-		roomButtonParent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, roomList.Length * spacingBetweenButtons);
+		roomButtonParent.sizeDelta = new Vector2(0, roomList.Length * spacingBetweenButtons);
 		
 		int realIndex = 0;
 
